@@ -90,7 +90,7 @@ static class Program {
 			}
 			if (verb == "click") {
 				// Only a button on a shown panel can be pressed.
-				foreach (MenuProcess button in buttons.ToArray()) {
+				foreach (MenuProcess button in buttons) {
 					if (button.gameObject.name == word[1] && button.parent.activeSelf) button.gameObject.SendMessage("OnClick");
 				}
 			}
