@@ -37,7 +37,7 @@ public class CustomerManager : MonoBehaviour {
 		r.x = Screen.width - r.width * 6;
 		r.y = Screen.height * 0;
 
-		 float rate = GameShareData.happy_customer * 1.0f / (GameShareData.angry_customer + GameShareData.happy_customer);
+		 float rate = GameShareData.happy_customer == 0 ? 0 : GameShareData.happy_customer * 1.0f / (GameShareData.angry_customer + GameShareData.happy_customer);
         // The happy face shows only when more than half of customers are happy.
         GUI.DrawTexture(r, rate > 0.5 ? happy_customer : angry_customer);
 
