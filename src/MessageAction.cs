@@ -20,7 +20,7 @@ public class MessageAction : MonoBehaviour {
 
 		EventDelegate.Add( message_effect.onFinished, delegate() {
 			message_effect.Play( false );
-		});
+		}, true);
 		
 		GameShareData.message = string.Empty;
 	}

@@ -9,10 +9,11 @@ public class UILabel : MonoBehaviour { public string text; }
 public class EventDelegate {
 	public delegate void Callback();
 	Callback callback;
+	public bool oneShot;
 
-	// Adds the callback unless the list holds it already.
-	public static void Add(List<EventDelegate> list, Callback callback) {
-		if (!list.Exists(d => d.callback.Equals(callback))) list.Add(new EventDelegate { callback = callback });
+	// Adds the callback unless the list holds it already; a one-shot callback leaves the list when it runs.
+	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot = false) {
+		if (!list.Exists(d => d.callback.Equals(callback))) list.Add(new EventDelegate { callback = callback, oneShot = oneShot });
 	}
 
 	public void Execute() { callback(); }
@@ -37,7 +38,10 @@ public class UITweener : MonoBehaviour {
 		tweenFactor = Mathf.Clamp(tweenFactor + (forward ? 1 : -1) * Time.unscaledDeltaTime / duration, 0, 1);
 		if (tweenFactor == end) {
 			playing = false;
-			foreach (EventDelegate d in onFinished.ToArray()) d.Execute();
+			foreach (EventDelegate d in onFinished.ToArray()) {
+				if (d.oneShot) onFinished.Remove(d);
+				d.Execute();
+			}
 		}
 	}
 }
