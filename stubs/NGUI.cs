@@ -12,7 +12,7 @@ public class EventDelegate {
 	public bool oneShot;
 
 	// Adds the callback unless the list holds it already; a one-shot callback leaves the list when it runs.
-	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot = false) {
+	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot) {
 		if (!list.Exists(d => d.callback.Equals(callback))) list.Add(new EventDelegate { callback = callback, oneShot = oneShot });
 	}
 
