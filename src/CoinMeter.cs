@@ -29,10 +29,9 @@ public class CoinMeter : MonoBehaviour {
 			coin_text_style.fontSize = Screen.height/30;
 			r = GUILayoutUtility.GetRect(new GUIContent("12345678"),coin_text_style);
 			if( r.width > 1 ) { //First render
-				r.width *= 1.0f;
 				r.height *= 2f;
-				r.x = Screen.width *0.0f+ r.height;
-				r.y = Screen.height*0.0f;
+				r.x = r.height;
+				r.y = 0;
 			}
 
 			if( gameObject.name == "MainMenu") {
@@ -71,7 +70,7 @@ public class CoinMeter : MonoBehaviour {
 		GUI.DrawTextureWithTexCoords(new Rect(0,0,r.height*2,r.height),coin_sign,new Rect(0,0,1,1));
 		GUI.DrawTextureWithTexCoords(r,coin_bg,new Rect(0,0,1,1));
 
-        GUI.Label(new Rect(r.x, r.y+r.height*0.0f, r.width*0.8f, r.height), current_coin.ToString("#,#0"), coin_text_style);
+        GUI.Label(new Rect(r.x, r.y, r.width*0.8f, r.height), current_coin.ToString("#,#0"), coin_text_style);
 
 		// Effect for changing coin
 		if( effect_height > 1 && Time.timeScale  > 0 ) {

@@ -35,7 +35,7 @@ public class CustomerManager : MonoBehaviour {
 		// edge.
 		r.width = r.height;
 		r.x = Screen.width - r.width * 6;
-		r.y = Screen.height * 0;
+		r.y = 0;
 
 		 float rate = GameShareData.happy_customer == 0 ? 0 : GameShareData.happy_customer * 1.0f / (GameShareData.angry_customer + GameShareData.happy_customer);
         // The happy face shows only when more than half of customers are happy.
