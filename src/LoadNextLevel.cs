@@ -6,13 +6,13 @@ public class LoadNextLevel : MonoBehaviour
 	private AsyncOperation async;
 	public  UISlider       progress;
 	
-	private void SyncLoadLevel( string levelName ){
+	private void LoadLevelAsync( string levelName ){
 		async = Application.LoadLevelAsync( levelName );
 		Load();
 	}
 	
-	private void SyncLoadLevel( int levelName ){
-		async = Application.LoadLevelAsync( levelName );
+	private void LoadLevelAsync( int levelIndex ){
+		async = Application.LoadLevelAsync( levelIndex );
 		Load();
 	}
 	
@@ -34,7 +34,7 @@ public class LoadNextLevel : MonoBehaviour
 	/// Enabling this object starts loading scene index 1.
 	/// </summary>
 	void OnEnable(){
-		SyncLoadLevel(1);
+		LoadLevelAsync(1);
 	}
 	
 	void OnGUI(){
