@@ -38,8 +38,8 @@ public class DlgManager : MonoBehaviour {
 				if( total_coin < 0 || (total_coin == 0 && fuel_coin ==0) ) {
 					dlg_game_over.SetActive(true);
 					Time.timeScale = 0;
-					AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-					AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
+					AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+					AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 					AndroidJavaObject plugin = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", currentActivity);
 					// Disposes the Java plugin reference once both ads are requested.
 					using(plugin) {
